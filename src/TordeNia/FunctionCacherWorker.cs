@@ -172,10 +172,12 @@ namespace TordeNia
             }
             
             StringBuilder sb = new StringBuilder();
+            List<int> fileStarts = new List<int>();
 
             // Retrieve all content from .CS files in the specified repo.
             for (int i = 0; i < fullNames.Length; i++)
             {
+                fileStarts.Add(sb.Length);
                 // Skips generated and boilerplate files (designer, AssemblyInfo, Program) by full
                 // path, ignoring case.
                 if (
@@ -184,10 +186,12 @@ namespace TordeNia
                 sb.Append(File.ReadAllText(fullNames[i]));                
             }
 
-            // We want to open 2 threads to increase the speed, split the content by half and search.            
+            // We want to open 2 threads to increase the speed, split the content by half and search;
+            // the split falls at the start of a file, so no method is cut in two.
+            int half = fileStarts.FindLast(fileStart => fileStart <= sb.Length / 2);
             _content = new string[]{
-                sb.ToString(0,sb.Length/2),
-                sb.ToString(sb.Length/2,sb.Length - sb.Length/2)
+                sb.ToString(0,half),
+                sb.ToString(half,sb.Length - half)
             };
         }
 

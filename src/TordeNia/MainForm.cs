@@ -27,7 +27,8 @@ namespace TordeNia
         #region Constructor
 
         /// <summary>
-        /// Events are hooked before the controls exist and settings load last, so a scan started by
+        /// Events are hooked before the controls exist, the window handle is created so the
+        /// handlers can Invoke, and settings load last, so a scan started by
         /// LoadSettingsAndDefaults finds its handlers in place.
         /// </summary>
         public MainForm()
@@ -35,6 +36,7 @@ namespace TordeNia
             SetEvents();
 
             InitializeComponent();
+            CreateHandle();
                         
             LoadSettingsAndDefaults();                     
         }
