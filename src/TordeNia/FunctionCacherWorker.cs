@@ -115,8 +115,10 @@ namespace TordeNia
                     if (brace == 0 && doFirst)
                     {
                         // Includes the signature and any summary lines, from the match start
-                        // through the closing brace.
-                        string code = _content[index].Substring(matches[i].Index, start - matches[i].Index + 1);
+                        // through the closing brace; trimmed here, so the stored code and the
+                        // ByCode duplicate test see the same text. An empty trim set removes
+                        // only leading whitespace.
+                        string code = _content[index].Substring(matches[i].Index, start - matches[i].Index + 1).TrimStart(new char[] { });
                         string name = matches[i].Groups["Name"].Value;
 
                         // Both threads share the list, so check and store under a lock.
@@ -140,8 +142,7 @@ namespace TordeNia
                             {
                                 // Come this far, we need to store the function.
                                 string paraList = matches[i].Groups["Params"].Value;
-                                // An empty trim set removes only leading whitespace.
-                                Function func = new Function(code.TrimStart(new char[] { }), name, paraList);
+                                Function func = new Function(code, name, paraList);
                                 _functions.Add(func);
                             }
                         }

@@ -44,14 +44,17 @@ namespace TordeNia.Tests
             }
         }
 
-        public static Function[] Scan()
+        /// <summary>
+        /// Scans the Repository setting and returns the manager once the scan has stopped.
+        /// </summary>
+        public static FunctionManager Scan()
         {
             FunctionManager manager = new FunctionManager();
             bool stopped = false;
             manager.CachingStopped += (s, e) => stopped = true;
             manager.CacheAll();
             PumpUntil(() => stopped);
-            return manager.Functions;
+            return manager;
         }
     }
 }

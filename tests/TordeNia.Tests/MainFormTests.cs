@@ -51,5 +51,48 @@ namespace TordeNia.Tests
                 Assert.DoesNotContain("Draw", shown);
             }
         }
+
+        [Fact]
+        public void ExcludeEventsStoresTheSettingAndDropsShownEventHandlers()
+        {
+            Helpers.NewRepository("Shapes.cs", Shapes);
+            Settings.Default.LastSearchTerm = "draw";
+
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                WaitForCount(form);
+                Assert.Contains("btnDraw_Click", form.Controls["codeBox"].Text);
+
+                ((CheckBox)form.Controls["chkExculdeEvents"]).Checked = true;
+
+                Assert.True(Settings.Default.ExcludeEvents);
+                Assert.DoesNotContain("btnDraw_Click", form.Controls["codeBox"].Text);
+                Assert.Contains("internal void Draw()", form.Controls["codeBox"].Text);
+            }
+        }
+
+        [Fact]
+        public void ClosingSavesTheSearchTermAndTheNextStartPutsItBack()
+        {
+            Helpers.NewRepository("Shapes.cs", Shapes);
+
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                WaitForCount(form);
+                form.Controls["txtSearchTerm"].Text = "area";
+                form.Close();
+            }
+            Assert.Equal("area", Settings.Default.LastSearchTerm);
+
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                WaitForCount(form);
+                Assert.Equal("area", form.Controls["txtSearchTerm"].Text);
+                form.Close();
+            }
+        }
     }
 }
