@@ -167,8 +167,8 @@ namespace TordeNia
             catch(Exception ex)
             {
                 MessageBox.Show(ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                // Returns with _content left as before, so the scan that follows reads whatever
-                // content it held.
+                // Returns with no content, so the scan that follows finds nothing.
+                _content = new string[] { string.Empty, string.Empty };
                 return;
             }
             

@@ -1,5 +1,8 @@
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
 using TordeNia.Properties;
 using Xunit;
 
@@ -60,6 +63,26 @@ namespace TordeNia.Tests
 
             Settings.Default.FunctionFilterIndex = (int)FunctionFilterType.None;
             Assert.Equal(new[] { "Run", "Run", "Run" }, Names(Helpers.Scan()));
+        }
+
+        [Fact]
+        public void ScanOfAFolderGoneWhenTheScanStartsShowsTheErrorAndEndsWithNoFunctions()
+        {
+            // Mono sends every scan's end to the thread that made the first WinForms context: this
+            // one, as the program's UI thread does, not the worker that shows the error.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            string repo = Helpers.NewRepository("A.cs", Class("    public void Go()\n    {\n    }\n"));
+            FunctionManager manager = new FunctionManager();
+            bool stopped = false;
+            manager.CachingStarted += (s, e) => Directory.Delete(repo, true);
+            manager.CachingStopped += (s, e) => stopped = true;
+            manager.CacheAll();
+
+            Form error = null;
+            Helpers.PumpUntil(() => (error = Application.OpenForms.Cast<Form>().FirstOrDefault()) != null);
+            error.Invoke(new MethodInvoker(error.Close));
+            Helpers.PumpUntil(() => stopped);
+            Assert.Empty(manager.Functions);
         }
 
         [Fact]
