@@ -75,6 +75,8 @@ namespace TordeNia
             ThreadPool.QueueUserWorkItem(new WaitCallback(ProcessContent), 1);
 
             WaitHandle.WaitAll(_resetEvents);
+            _resetEvents[0].Close();
+            _resetEvents[1].Close();
         }      
 
         /// <summary>
