@@ -92,7 +92,7 @@ namespace TordeNia
             // Loop through all matches.
             for (int i = 0; i < matches.Count; i++)
             {
-                bool doFirst = false;
+                bool foundOpeningBrace = false;
                 int brace = 0;
                 int start = matches[i].Index;
 
@@ -102,25 +102,24 @@ namespace TordeNia
                     // Any analysis of the current file must start with opening tag.                                                                                
                     if (_content[index][start] == '{')
                     {
-                        // doFirst stays false until the first '{', so a leading '}' can drive the
-                        // count negative and the body is never cut.
-                        doFirst = true;
+                        // foundOpeningBrace stays false until the first '{', so a leading '}' can
+                        // drive the count negative and the body is never cut.
+                        foundOpeningBrace = true;
                         brace++;
                     }
-                    // As we progress, increase/decrease brace to determine viso-opening/closing.                   
+                    // As we progress, increase/decrease brace to track opening/closing.                   
                     else if (_content[index][start] == '}')
                     {
                         brace--;
                     }
 
                     // If we've found a 0 count after we've found the first opening tag, return.
-                    if (brace == 0 && doFirst)
+                    if (brace == 0 && foundOpeningBrace)
                     {
                         // Includes the signature and any summary lines, from the match start
                         // through the closing brace; trimmed here, so the stored code and the
-                        // ByCode duplicate test see the same text. An empty trim set removes
-                        // only leading whitespace.
-                        string code = _content[index].Substring(matches[i].Index, start - matches[i].Index + 1).TrimStart(new char[] { });
+                        // ByCode duplicate test see the same text.
+                        string code = _content[index].Substring(matches[i].Index, start - matches[i].Index + 1).TrimStart();
                         string name = matches[i].Groups["Name"].Value;
 
                         // Both threads share the list, so check and store under a lock.
@@ -128,19 +127,19 @@ namespace TordeNia
                         {
                             // With neither filter setting selected, every match is stored,
                             // duplicates included.
-                            bool nameExists = false;
+                            bool duplicateExists = false;
 
                             // Prevent duplicates from being saved...
                             if (Properties.Settings.Default.FunctionFilterIndex.Equals((int)FunctionFilterType.ByName))                        
                             {
-                                nameExists = FunctionNameExists(name);     
+                                duplicateExists = FunctionNameExists(name);     
                             }
                             else if (Properties.Settings.Default.FunctionFilterIndex.Equals((int)FunctionFilterType.ByCode))
                             {
-                                nameExists = FunctionCodeExists(code);     
+                                duplicateExists = FunctionCodeExists(code);     
                             }
 
-                            if (!nameExists)
+                            if (!duplicateExists)
                             {
                                 // Come this far, we need to store the function.
                                 string paraList = matches[i].Groups["Params"].Value;
