@@ -19,7 +19,7 @@ namespace TordeNia
         private DelayedTextBox txtSearchTerm;
         private Button btnExit;
         private Button btnSettings;
-        private CheckBox chkExculdeEvents;
+        private CheckBox chkExcludeEvents;
         private FunctionManager _funcManager = new FunctionManager();     
         private IContainer components = null;
         #endregion Variable Declaration
@@ -51,7 +51,7 @@ namespace TordeNia
             {
                 if (txtSearchTerm.Text.Trim().Length > 0)
                 {
-                    codeBox.Text = _funcManager.GetFunctionsFromSearchTerm(txtSearchTerm.Text,chkExculdeEvents.Checked);
+                    codeBox.Text = _funcManager.GetFunctionsFromSearchTerm(txtSearchTerm.Text,chkExcludeEvents.Checked);
                     codeBox.FormatLines();
                 }
                 else
@@ -109,7 +109,7 @@ namespace TordeNia
 
         private void LoadSettingsAndDefaults()
         {            
-            chkExculdeEvents.Checked = Settings.Default.ExcludeEvents;
+            chkExcludeEvents.Checked = Settings.Default.ExcludeEvents;
             txtSearchTerm.AutoCompleteMode = Settings.Default.TextBoxAutoCompleteMode;
             txtSearchTerm.Delay = Settings.Default.UpdateDelay;
 
@@ -210,9 +210,9 @@ namespace TordeNia
             Search();
         }
 
-        private void chkExculdeEvents_CheckedChanged(object sender, EventArgs e)
+        private void chkExcludeEvents_CheckedChanged(object sender, EventArgs e)
         {
-            Settings.Default.ExcludeEvents = chkExculdeEvents.Checked;
+            Settings.Default.ExcludeEvents = chkExcludeEvents.Checked;
             Search();
         }
         #endregion Event Methods      
@@ -233,7 +233,7 @@ namespace TordeNia
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
             this.btnExit = new System.Windows.Forms.Button();
             this.btnSettings = new System.Windows.Forms.Button();
-            this.chkExculdeEvents = new System.Windows.Forms.CheckBox();
+            this.chkExcludeEvents = new System.Windows.Forms.CheckBox();
             this.txtSearchTerm = new TordeNia.DelayedTextBox();
             this.codeBox = new DevBoxClient.GUI.CodeBox();
             this.SuspendLayout();
@@ -266,18 +266,18 @@ namespace TordeNia
             this.btnSettings.UseVisualStyleBackColor = false;
             this.btnSettings.Click += new System.EventHandler(this.btnSettings_Click);
             // 
-            // chkExculdeEvents
+            // chkExcludeEvents
             // 
-            this.chkExculdeEvents.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.chkExculdeEvents.AutoSize = true;
-            this.chkExculdeEvents.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.chkExculdeEvents.Location = new System.Drawing.Point(116, 413);
-            this.chkExculdeEvents.Name = "chkExculdeEvents";
-            this.chkExculdeEvents.Size = new System.Drawing.Size(119, 20);
-            this.chkExculdeEvents.TabIndex = 6;
-            this.chkExculdeEvents.Text = "&Exclude Events";
-            this.chkExculdeEvents.UseVisualStyleBackColor = true;
-            this.chkExculdeEvents.CheckedChanged += new System.EventHandler(this.chkExculdeEvents_CheckedChanged);
+            this.chkExcludeEvents.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.chkExcludeEvents.AutoSize = true;
+            this.chkExcludeEvents.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chkExcludeEvents.Location = new System.Drawing.Point(116, 413);
+            this.chkExcludeEvents.Name = "chkExcludeEvents";
+            this.chkExcludeEvents.Size = new System.Drawing.Size(119, 20);
+            this.chkExcludeEvents.TabIndex = 6;
+            this.chkExcludeEvents.Text = "&Exclude Events";
+            this.chkExcludeEvents.UseVisualStyleBackColor = true;
+            this.chkExcludeEvents.CheckedChanged += new System.EventHandler(this.chkExcludeEvents_CheckedChanged);
             // 
             // txtSearchTerm
             // 
@@ -331,7 +331,7 @@ namespace TordeNia
             this.BackColor = System.Drawing.SystemColors.ControlDark;
             this.CancelButton = this.btnExit;
             this.ClientSize = new System.Drawing.Size(917, 446);
-            this.Controls.Add(this.chkExculdeEvents);
+            this.Controls.Add(this.chkExcludeEvents);
             this.Controls.Add(this.btnSettings);
             this.Controls.Add(this.btnExit);
             this.Controls.Add(this.txtSearchTerm);

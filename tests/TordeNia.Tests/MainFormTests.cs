@@ -64,7 +64,7 @@ namespace TordeNia.Tests
                 WaitForCount(form);
                 Assert.Contains("btnDraw_Click", form.Controls["codeBox"].Text);
 
-                ((CheckBox)form.Controls["chkExculdeEvents"]).Checked = true;
+                ((CheckBox)form.Controls["chkExcludeEvents"]).Checked = true;
 
                 Assert.True(Settings.Default.ExcludeEvents);
                 Assert.DoesNotContain("btnDraw_Click", form.Controls["codeBox"].Text);
