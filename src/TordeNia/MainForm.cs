@@ -117,7 +117,7 @@ namespace TordeNia
             // found.
             if (Settings.Default.Repository.Length == 0)
             {
-                Settings.Default.Repository = SetToProjectsPath();                
+                Settings.Default.Repository = GetProjectsPath();                
             }
             
             // Setting Text starts the delay timer; the search it triggers does nothing until a
@@ -134,7 +134,7 @@ namespace TordeNia
         /// <summary>
         /// Tries 2012, then 2010, then 2008; returns an empty string when none exists.
         /// </summary>
-        private static string SetToProjectsPath()
+        private static string GetProjectsPath()
         {                      
             string dir08 = GetVSSearchPath("2008");
             string dir10 = GetVSSearchPath("2010");
